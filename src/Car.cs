@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members; its only effect is being attached to a GameObject.
+/// </summary>
+public class Car : MonoBehaviour {
+}
