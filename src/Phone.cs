@@ -4,35 +4,6 @@ using System.Collections.Generic;
 using PrineVia;
 using Object = UnityEngine.Object;
 
-public enum PhoneNotificationType
-{
-    NewMessage,
-    MessageSent,
-    FriendLost
-}
-
-public enum PhoneState
-{
-    Idle,
-    Texting,
-    Notification,
-    Results,
-    Failure,
-    MainMenu,
-    Start,
-    Options,
-    Credits,
-    Quit,
-    Paused
-}
-
-public enum PhoneType
-{
-    Race,
-    TimeTrial,
-    MainMenu
-}
-
 /// <summary>
 /// Routes gamepad input by phone state and switches screens when the state changes. Which
 /// references get filled depends on phoneType.

@@ -1,14 +1,6 @@
 using UnityEngine;
 using PrineVia;
 
-public enum DirectionalInputType
-{
-    Up,
-    Down,
-    Left,
-    Right
-}
-
 /// <summary>
 /// Converts gamepad input into Phone calls each frame. Only one direction is sent per frame,
 /// checked in the order up, down, left, right.

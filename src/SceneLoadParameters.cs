@@ -1,19 +1,5 @@
 using UnityEngine;
 
-public enum GameMode
-{
-    Tutorial,
-    Race,
-    TimeTrial
-}
-
-public enum TargetScene
-{
-    MainMenu,
-    Track01,
-    Track02
-}
-
 /// <summary>
 /// Settings carried across scene loads: target scene, game mode and music playlist.
 /// </summary>

@@ -2,6 +2,7 @@ using UnityEngine;
 using I2.Loc;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
+using PrineVia;
 
 public class ScreenIdle : MonoBehaviour 
 {

@@ -1,11 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum PhoneNotificationType
-{
-	NewMessage, MessageSent, FriendLost, Checkpoint, LapTime, LapsRemaining
-}
-
 public class WidgetNotification : MonoBehaviour {
 	
 	public Image _image;
