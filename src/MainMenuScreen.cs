@@ -128,7 +128,7 @@ public class MainMenuScreen : MonoBehaviour
 	
 	public void OnFirstTimeSelect()
 	{
-		
+		OnTutorialSelect();
 	}
 	
 	public void OnTrackSelect(int id)

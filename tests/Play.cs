@@ -1,0 +1,37 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts a scene the way the example does and feeds it the example's input lines.
+static class Play
+{
+	public static void Start(string scene)
+	{
+		Host.Echo = false;
+		Host.Reset();
+		Scenes.Register();
+		Host.LoadScene(scene);
+	}
+
+	// The main menu with a gamepad connected, ready for input.
+	public static void Menu()
+	{
+		Start("MainMenu");
+		Lines("gamepad Xbox 360 Controller", "wait 0.5");
+	}
+
+	public static void Lines(params string[] lines)
+	{
+		foreach (string line in lines) Program.Run(line);
+	}
+
+	public static bool Printed(string line) { return Host.Printed.Contains(line); }
+
+	public static int Count(string line) { return Host.Printed.Count(l => l == line); }
+
+	public static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+
+	public static string Selected() { return EventSystem.current.currentSelectedGameObject.name; }
+}
