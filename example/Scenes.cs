@@ -13,6 +13,9 @@ public static class Scenes
 	{
 		Host.RegisterScene("Splash", Splash);
 		Host.RegisterScene("MainMenu", MainMenu);
+		Host.RegisterScene("Loading", Loading);
+		Host.RegisterScene("track_01", Track);
+		Host.RegisterScene("track_02", Track);
 	}
 
 	// ---- Scenes ----
@@ -109,6 +112,210 @@ public static class Scenes
 		Label("ConnectText", detect.transform, "Please connect a gamepad");
 
 		Driver();
+	}
+
+	static void Loading()
+	{
+		Common(true);
+		GameObject canvas = Obj("LoadingCanvas");
+		canvas.AddComponent<Canvas>();
+		Label("LoadingText", canvas.transform, "Loading...");
+		TBAutoPlayScene autoPlay = Obj("AutoPlay").AddComponent<TBAutoPlayScene>();
+		autoPlay.sceneName = "";
+		autoPlay.slider = Obj("ProgressSlider", canvas.transform).AddComponent<Slider>();
+	}
+
+	// Both tracks: the race, the phone in the car, the tutorial, the player's car and two AI drivers.
+	static void Track()
+	{
+		Common(true);
+
+		GameObject phone = Obj("Phone");
+		phone.AddComponent<Canvas>();
+		phone.AddComponent<Phone>().phoneType = PhoneType.Race;
+		phone.AddComponent<PhoneInput>();
+		StatusBar status = phone.AddComponent<StatusBar>();
+		status.clockLabel = Obj("Clock", phone.transform).AddComponent<UILabel>();
+		status.batterySprite = Obj("Battery", phone.transform).AddComponent<UISprite>();
+		status.cellSignal = Obj("Signal", phone.transform).AddComponent<UISprite>();
+
+		GameObject notice = Obj("WidgetNotification", phone.transform);
+		notice.AddComponent<Canvas>();
+		notice.AddComponent<CanvasGroup>();
+		uTweenAlpha noticeFade = notice.AddComponent<uTweenAlpha>();
+		notice.AddComponent<uTweenScale>().from = Vector3.zero;
+		WidgetNotification widget = notice.AddComponent<WidgetNotification>();
+		noticeFade.onFinished.AddListener(widget.OnTweenFinished);
+		widget._image = Obj("NotificationIcon", notice.transform).AddComponent<Image>();
+		widget._label = Label("NotificationLabel", notice.transform, "");
+		widget._labelSecondary = Label("NotificationSecondLine", notice.transform, "");
+
+		ScreenContainer container = Obj("ScreenContainer", phone.transform).AddComponent<ScreenContainer>();
+
+		GameObject idle = Obj("ScreenIdle", container.transform);
+		Canvas idleCanvas = idle.AddComponent<Canvas>();
+		ScreenIdle screenIdle = idle.AddComponent<ScreenIdle>();
+		container._idleScreen = idle;
+		screenIdle.lapTimeText = Label("LapTime", idle.transform, "");
+		screenIdle.lapTimeMilliseconds = Label("LapTimeMilliseconds", idle.transform, "");
+		screenIdle.position = Label("Placement", idle.transform, "");
+		screenIdle.lapCount = Label("LapCount", idle.transform, "");
+		screenIdle.lapTotal = Label("LapTotal", idle.transform, "");
+		screenIdle.friendFails = new GameObject[3];
+		for (int i = 0; i < 3; i++)
+		{
+			screenIdle.friendFails[i] = Obj("FriendLost" + (i + 1), idle.transform);
+			screenIdle.friendFails[i].AddComponent<Image>();
+			screenIdle.friendFails[i].SetActive(false);
+		}
+		screenIdle.pauseCanvas = Obj("PauseCanvas", idle.transform).AddComponent<Canvas>();
+		screenIdle.pauseCanvas.enabled = false;
+		Label("PausedText", screenIdle.pauseCanvas.transform, "Paused");
+		Button resume = MakeButton("Resume", screenIdle.pauseCanvas.transform, screenIdle.OnResume);
+		Button restart = MakeButton("Restart", screenIdle.pauseCanvas.transform, screenIdle.OnRestart);
+		Button quit = MakeButton("Quit", screenIdle.pauseCanvas.transform, screenIdle.OnQuit);
+		Chain(resume, restart, quit);
+		screenIdle.defaultPauseButton = resume.gameObject;
+		screenIdle.failCanvas = Obj("FailCanvas", idle.transform).AddComponent<Canvas>();
+		screenIdle.failCanvas.enabled = false;
+		Label("FailText", screenIdle.failCanvas.transform, "Too many friends lost");
+		Button failRestart = MakeButton("Try Again", screenIdle.failCanvas.transform, screenIdle.OnRestart);
+		Button failQuit = MakeButton("Main Menu", screenIdle.failCanvas.transform, screenIdle.OnQuit);
+		Chain(failRestart, failQuit);
+		screenIdle.defaultFailButton = failRestart.gameObject;
+
+		GameObject messages = Obj("MessagesScreen", container.transform);
+		MessagesScreen messagesScreen = messages.AddComponent<MessagesScreen>();
+		messages.AddComponent<MessageGenerator>();
+		container._messagesScreen = messages.AddComponent<uTweenPosition>();
+		container._messagesScreen.from = new Vector3(391, 0, 0);
+		container._messagesScreen.duration = 0.3f;
+		messagesScreen.NPCmessage = Label("FriendMessage", messages.transform, "");
+
+		GameObject inputPanel = Obj("MessageInput", messages.transform);
+		MessageInput input = inputPanel.AddComponent<MessageInput>();
+		inputPanel.AddComponent<uTweenPosition>().from = new Vector3(0, -200, 0);
+		messagesScreen._messageInput = input;
+		input.targetMessageExample = Label("Reply", inputPanel.transform, "");
+		input.targetMessageProgress = Label("ReplyTyped", inputPanel.transform, "");
+		input.actionLabels = new Text[4];
+		input.actionSprites = new Image[4];
+		for (int i = 0; i < 4; i++)
+		{
+			GameObject key = Obj("Key" + (i + 1), inputPanel.transform);
+			input.actionSprites[i] = key.AddComponent<Image>();
+			input.actionLabels[i] = Label("Key" + (i + 1) + "Letter", key.transform, "");
+		}
+		input._sendSprite = Obj("SendIcon", inputPanel.transform);
+		input._sendSprite.AddComponent<Image>();
+		Label("SendText", input._sendSprite.transform, "Send");
+		input._sendSprite.SetActive(false);
+
+		GameObject timerObject = Obj("MessageTimer", messages.transform);
+		MessageTimer timer = timerObject.AddComponent<MessageTimer>();
+		input._timer = timer;
+		timer.fillSpriteBG = Obj("TimerFill", timerObject.transform).AddComponent<Image>();
+		timer.timeLabel = Label("TimerLabel", timerObject.transform, "");
+		timer.timeLabel.gameObject.AddComponent<uTweenScale>().from = new Vector3(1.5f, 1.5f, 1.5f);
+
+		GameObject results = Obj("ScreenResults", phone.transform);
+		results.AddComponent<Canvas>();
+		ScreenResults screenResults = results.AddComponent<ScreenResults>();
+		screenResults.idleCanvas = idleCanvas;
+		screenResults.placementText = Label("ResultPlacement", results.transform, "");
+		screenResults.messagesSent = Label("ResultMessagesSent", results.transform, "");
+		screenResults.fastestLap = Label("ResultFastestLap", results.transform, "");
+		Label("ResultHint", results.transform, "Press Start to continue");
+
+		Tutorial();
+
+		GameObject race = Obj("RaceManager");
+		race.AddComponent<RaceManager>().laps = 3;
+		race.AddComponent<RaceTimeManager>();
+		GameObject laps = Obj("LapManager");
+		laps.AddComponent<LapManager>();
+		Vector3[] checkpoints = { new Vector3(0, 0, 100), new Vector3(100, 0, 100), new Vector3(100, 0, 0), new Vector3(0, 0, 0) };
+		foreach (Vector3 at in checkpoints)
+		{
+			GameObject checkpoint = Obj("Checkpoint", laps.transform);
+			checkpoint.transform.position = at;
+			checkpoint.AddComponent<Collider>().isTrigger = true;
+			checkpoint.AddComponent<CheckpointTrigger>();
+		}
+
+		GameObject player = CarBody("Player", new Vector3(0, 0, -5));
+		player.tag = "Player";
+		player.AddComponent<PlayerCarControls>();
+		player.AddComponent<LapTracker>().isPlayerCar = true;
+		player.AddComponent<RacePlacementTracker>();
+		Obj("EngineSound", player.transform).AddComponent<AudioSource>();
+		player.AddComponent<PlayerCarAudio>();
+
+		AICar("AICar1", new Vector3(-4, 0, -5), 0.8f, 0.3f);
+		AICar("AICar2", new Vector3(4, 0, -5), 0.4f, 0.7f);
+
+		Driver();
+		Obj("Fog").AddComponent<Fog>().fogColor = new Color(0.6f, 0.7f, 0.8f);
+		GameObject sky = Obj("Skybox");
+		sky.AddComponent<SkyboxController>();
+		Obj("SkyDome", sky.transform).SetActive(false);
+	}
+
+	static GameObject CarBody(string name, Vector3 position)
+	{
+		GameObject car = Obj(name);
+		car.transform.position = position;
+		car.AddComponent<Car>();
+		car.AddComponent<Rigidbody>();
+		car.AddComponent<Collider>();
+		car.AddComponent<UnitySampleAssets.Vehicles.Car.CarController>();
+		return car;
+	}
+
+	static void AICar(string name, Vector3 position, float drivingSkill, float textingSkill)
+	{
+		GameObject car = CarBody(name, position);
+		car.AddComponent<UnitySampleAssets.Vehicles.Car.CarAIControl>();
+		DriverAI driver = car.AddComponent<DriverAI>();
+		driver.drivingSkillLevel = drivingSkill;
+		driver.textingSkillLevel = textingSkill;
+		driver.messageIndicatorBubble = Obj("MessageBubble", car.transform);
+		driver.messageIndicatorBubble.SetActive(false);
+		car.AddComponent<LapTracker>();
+		car.AddComponent<RacePlacementTracker>();
+	}
+
+	// The tutorial's panels, shown one at a time.
+	static void Tutorial()
+	{
+		GameObject go = Obj("TutorialScreens");
+		go.AddComponent<Canvas>();
+		go.AddComponent<CanvasGroup>();
+		go.AddComponent<uTweenAlpha>().duration = 0.5f;
+		TutorialScreens tutorial = go.AddComponent<TutorialScreens>();
+		tutorial.welcome = TutorialPanel(go, "Welcome", "Welcome to SMS Racing. Look down at your phone.");
+		tutorial.messageIntro = TutorialPanel(go, "MessageIntro", "You have received a message.");
+		tutorial.targetResponse = TutorialPanel(go, "TargetResponse", "This is your response.");
+		tutorial.targetResponse2 = TutorialPanel(go, "TargetResponse2", "Respond using the provided text.");
+		tutorial.controllerDiagram = TutorialPanel(go, "ControllerDiagram", "Type with the face buttons.");
+		tutorial.sendInstructions = TutorialPanel(go, "SendInstructions", "Press the bottom button to send.");
+		tutorial.timerNotice = TutorialPanel(go, "TimerNotice", "Respond within ten seconds.");
+		tutorial.failureExplanation = TutorialPanel(go, "FailureExplanation", "You didn't respond in time. Try again.");
+		tutorial.textResponsibly = TutorialPanel(go, "TextResponsibly", "Friends are lost forever.");
+		tutorial.goodJobPanel = TutorialPanel(go, "GoodJob", "Good job!");
+		tutorial.badInput = TutorialPanel(go, "BadInput", "Errors take time off the clock.");
+		tutorial.tutorialComplete = TutorialPanel(go, "TutorialComplete", "Training complete.");
+		tutorial.drivingSteer = TutorialPanel(go, "DrivingSteer", "Steer with the left stick.");
+		tutorial.drivingMove = TutorialPanel(go, "DrivingMove", "Accelerate and brake with the bumpers.");
+		tutorial.drivingEyes = TutorialPanel(go, "DrivingEyes", "Keep your eyes on the phone.");
+	}
+
+	static GameObject TutorialPanel(GameObject parent, string name, string text)
+	{
+		GameObject panel = Obj(name, parent.transform);
+		Label(name + "Text", panel.transform, text);
+		panel.SetActive(false);
+		return panel;
 	}
 
 	// ---- Parts ----

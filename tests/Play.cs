@@ -22,6 +22,23 @@ static class Play
 		Lines("gamepad Xbox 360 Controller", "wait 0.5");
 	}
 
+	// From the menu's track list through Loading to the track, in Race mode.
+	public static void Track(int track)
+	{
+		Menu();
+		Lines("press Action1", "wait 0.5", "press DPadDown", "press Action1", "wait 0.5");
+		if (track == 2) Lines("press DPadDown", "wait 0.2");
+		Lines("press Action1", "wait 7");
+	}
+
+	// The main menu's Tutorial button through Loading to track_02 in Tutorial mode.
+	public static void Tutorial()
+	{
+		Menu();
+		for (int i = 0; i < 3; i++) Lines("press DPadDown", "wait 0.2");
+		Lines("press Action1", "wait 7");
+	}
+
 	public static void Lines(params string[] lines)
 	{
 		foreach (string line in lines) Program.Run(line);
