@@ -28,7 +28,23 @@ static class Play
 		Menu();
 		Lines("press Action1", "wait 0.5", "press DPadDown", "press Action1", "wait 0.5");
 		if (track == 2) Lines("press DPadDown", "wait 0.2");
-		Lines("press Action1", "wait 7");
+		Lines("press Action1");
+		Until(() => Application.loadedLevelName == "track_0" + track);
+		Host.Step();
+	}
+
+	// A track with its race started (GO! comes 6 s after the load).
+	public static void Race(int track)
+	{
+		Track(track);
+		Lines("wait 6.1");
+	}
+
+	// Steps frames until the condition holds (at most a minute).
+	public static void Until(System.Func<bool> condition)
+	{
+		for (int i = 0; i < 3600 && !condition(); i++) Host.Step();
+		Xunit.Assert.True(condition());
 	}
 
 	// The main menu's Tutorial button through Loading to track_02 in Tutorial mode.
@@ -36,12 +52,20 @@ static class Play
 	{
 		Menu();
 		for (int i = 0; i < 3; i++) Lines("press DPadDown", "wait 0.2");
-		Lines("press Action1", "wait 7");
+		Lines("press Action1");
+		Until(() => Application.loadedLevelName == "track_02");
+		Host.Step();
 	}
 
 	public static void Lines(params string[] lines)
 	{
 		foreach (string line in lines) Program.Run(line);
+	}
+
+	// Passes the car through the checkpoints from..to, in order.
+	public static void Checkpoints(string car, int from, int to)
+	{
+		for (int i = from; i <= to; i++) Lines("trigger " + car + " Checkpoint_0" + i, "wait 0.1");
 	}
 
 	public static bool Printed(string line) { return Host.Printed.Contains(line); }

@@ -56,12 +56,8 @@ public class SceneFlowTests
 	[Fact]
 	public void StartOnTheResultsScreenReturnsToTheMenu()
 	{
-		Play.Track(1);
-		Play.Lines("wait 7");
-		for (int lap = 0; lap < 3; lap++)
-		{
-			for (int i = 0; i < 4; i++) Play.Lines("trigger Player Checkpoint_0" + i, "wait 0.1");
-		}
+		Play.Race(1);
+		for (int lap = 0; lap < 3; lap++) Play.Checkpoints("Player", 0, 3);
 		Assert.Equal(PhoneState.Results, Play.Get<Phone>("Phone").GetPhoneState());
 
 		Play.Lines("press Start", "wait 8");
