@@ -67,21 +67,11 @@ public class MessageInput : MonoBehaviour
     }
 
     /// <summary>
-    /// The readyToSend check runs before the button is matched, so once the reply is complete any
-    /// face button resolves the message as sent.
+    /// Once the reply is complete, PrepForSend expects the bottom button (Action1), and that press
+    /// resolves the message as sent, once.
     /// </summary>
     public void ReceiveInput(PrineVia.TBInputType button)
     {
-        if (readyToSend)
-        {
-            _sendSprite.gameObject.SetActive(false);
-            _messagesScreen.ResolveCurrentMessage(true);
-        }
-        else
-        {
-            UpdateMessageProgress();
-        }
-
         // A correct press moves the index forward and then either offers the next letter or
         // switches to the send state.
         if (button == targetButtonType)
