@@ -19,18 +19,6 @@ public class PhoneTests
 		Play.Lines("wait 1.05");
 	}
 
-	// Presses the face button that holds the reply's next letter, until the reply is typed.
-	static void TypeReply()
-	{
-		string reply = Text("Reply");
-		while (Text("ReplyTyped").Length < reply.Length)
-		{
-			string next = reply[Text("ReplyTyped").Length].ToString().ToUpper();
-			int key = Enumerable.Range(1, 4).First(i => Text("Key" + i + "Letter") == next);
-			Play.Lines("press Action" + key, "wait 0.05");
-		}
-	}
-
 	static string[] Lines(string file) { return File.ReadAllLines(Path.Combine(System.AppContext.BaseDirectory, "Resources", file)); }
 
 	[Fact]
@@ -65,7 +53,7 @@ public class PhoneTests
 		Assert.True(Play.Printed("[sound] Message_Error"));
 		Assert.Equal("8", Text("TimerLabel"));
 
-		TypeReply();
+		Play.TypeReply();
 		Assert.True(GameObject.Find("SendIcon"));
 		Play.Lines("press Action1", "wait 0.1");
 		Assert.Equal(1, Play.Count("[sound] Message_Send"));

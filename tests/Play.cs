@@ -68,6 +68,18 @@ static class Play
 		for (int i = from; i <= to; i++) Lines("trigger " + car + " Checkpoint_0" + i, "wait 0.1");
 	}
 
+	// Presses the face button that holds the reply's next letter, until the reply is typed.
+	public static void TypeReply()
+	{
+		string reply = Get<UnityEngine.UI.Text>("Reply").text;
+		while (Get<UnityEngine.UI.Text>("ReplyTyped").text.Length < reply.Length)
+		{
+			string next = reply[Get<UnityEngine.UI.Text>("ReplyTyped").text.Length].ToString().ToUpper();
+			int key = Enumerable.Range(1, 4).First(i => Get<UnityEngine.UI.Text>("Key" + i + "Letter").text == next);
+			Lines("press Action" + key, "wait 0.05");
+		}
+	}
+
 	public static bool Printed(string line) { return Host.Printed.Contains(line); }
 
 	public static int Count(string line) { return Host.Printed.Count(l => l == line); }
