@@ -55,7 +55,8 @@ public static class Program
 				Hold(words[1], false);
 				break;
 			case "axis":
-				Host.SetAxis(words[1], float.Parse(words[2], CultureInfo.InvariantCulture));
+				// An axis name may hold a space ("Mouse X"); the value is the last word.
+				Host.SetAxis(string.Join(" ", words, 1, words.Length - 2), float.Parse(words[words.Length - 1], CultureInfo.InvariantCulture));
 				break;
 			case "gamepad":
 				Host.ConnectJoystick(line.Substring(line.IndexOf(' ') + 1).Trim());

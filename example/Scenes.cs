@@ -321,7 +321,7 @@ public static class Scenes
 	// ---- Parts ----
 
 	// Every scene: the managers, the camera rig with a screen fade on each eye, and the UI's event system.
-	static EventSystem Common(bool withUI)
+	public static EventSystem Common(bool withUI)
 	{
 		Obj("TBManagers").AddComponent<TBManagers>();
 		GameObject rig = Obj("TBCameraRig");
