@@ -86,10 +86,13 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void QuitEndsTheProgram()
+	public void AHeldMoveRepeatsAfterItsDelayAndQuitEndsTheProgram()
 	{
 		Play.Menu();
-		for (int i = 0; i < 5; i++) Play.Lines("press DPadDown", "wait 0.2");
+		Play.Lines("hold DPadDown", "wait 0.3");
+		Assert.Equal("Tutorial", Play.Selected());
+		Play.Lines("wait 0.3", "release DPadDown", "wait 0.5");
+		Assert.Equal("Quit", Play.Selected());
 		Play.Lines("press Action1");
 		Assert.True(Host.QuitRequested);
 	}

@@ -55,6 +55,9 @@ public class PhoneTests
 
 		Play.TypeReply();
 		Assert.True(GameObject.Find("SendIcon"));
+		Animator hands = Play.Get<Animator>("PlayerAvatar");
+		Assert.True(hands.GetBool("pressButton"));
+		Assert.InRange(hands.GetInteger("buttonID"), 1, 4);
 		Play.Lines("press Action1", "wait 0.1");
 		Assert.Equal(1, Play.Count("[sound] Message_Send"));
 		Assert.Equal("Message Sent", Text("NotificationLabel"));
