@@ -226,11 +226,7 @@ public class LapTracker : MonoBehaviour
 		_lastLapCompleteTime = _raceTimeManager.GetRaceTime();
 		// lapNumber is 1-based, hence the -1 index.
 		_lapTimes[lapNumber - 1] = time;
-		// Only the player's laps are the player's best lap on the leaderboard.
-		if (isPlayerCar)
-		{
-			SaveLapTimeForLeaderboard(time);
-		}
+		if (isPlayerCar) SaveLapTimeForLeaderboard(time);
 	}
 	
 	// gets the lap time for the specified lap number

@@ -34,8 +34,6 @@ public class SceneLoadParameters : MonoBehaviour {
         // The object survives loads only after SetNewParams runs; until then it is removed with
         // its scene.
         DontDestroyOnLoad(this.gameObject);
-
-        // The Loading scene's TBAutoPlayScene goes on to the scene named here.
         FindObjectOfType<PrineVia.TBSceneManager>().sceneToLoad = GetTargetScene();
     }
 
