@@ -377,7 +377,7 @@ public static class Scenes
 		return tween;
 	}
 
-	static Button MakeButton(string name, Transform parent, UnityAction onClick)
+	public static Button MakeButton(string name, Transform parent, UnityAction onClick)
 	{
 		GameObject go = Obj(name, parent);
 		Button button = go.AddComponent<Button>();
@@ -413,7 +413,7 @@ public static class Scenes
 		return label;
 	}
 
-	static GameObject Obj(string name, Transform parent = null)
+	public static GameObject Obj(string name, Transform parent = null)
 	{
 		GameObject go = new GameObject(name);
 		if (parent != null) go.transform.parent = parent;

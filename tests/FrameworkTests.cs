@@ -13,19 +13,9 @@ public class FrameworkTests
 		void CollectTBPickupItem() { collected++; }
 	}
 
-	static GameObject Obj(string name, Transform parent = null)
-	{
-		GameObject go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent;
-		return go;
-	}
+	static GameObject Obj(string name, Transform parent = null) { return Scenes.Obj(name, parent); }
 
-	static Button MakeButton(string name, Transform parent, UnityEngine.Events.UnityAction onClick)
-	{
-		Button button = Obj(name, parent).AddComponent<Button>();
-		button.onClick.AddListener(onClick);
-		return button;
-	}
+	static Button MakeButton(string name, Transform parent, UnityEngine.Events.UnityAction onClick) { return Scenes.MakeButton(name, parent, onClick); }
 
 	static TBPauseMenu pauseMenu;
 	static TBDebugMenu debugMenu;

@@ -4,13 +4,13 @@ using Xunit;
 
 public class LeaderboardTests
 {
-	static string Text(string board, string name) { return GameObject.Find(board).transform.GetChild(IndexOf(board, name)).GetComponent<Text>().text; }
-
-	static int IndexOf(string board, string name)
+	static string Text(string board, string name)
 	{
-		Transform t = GameObject.Find(board).transform;
-		for (int i = 0; i < t.childCount; i++) if (t.GetChild(i).name == name) return i;
-		return -1;
+		foreach (Transform child in GameObject.Find(board).transform)
+		{
+			if (child.name == name) return child.GetComponent<Text>().text;
+		}
+		return null;
 	}
 
 	static int PlayersOn(string code)

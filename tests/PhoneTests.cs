@@ -47,9 +47,7 @@ public class PhoneTests
 	public void TypingTheReplyAndPressingTheBottomButtonSendsItOnce()
 	{
 		Texting();
-		string next = Text("Reply").Substring(0, 1).ToUpper();
-		int wrong = Enumerable.Range(1, 4).First(i => Text("Key" + i + "Letter") != next);
-		Play.Lines("press Action" + wrong);
+		Play.Lines("press Action" + Play.WrongKey());
 		Assert.True(Play.Printed("[sound] Message_Error"));
 		Assert.Equal("8", Text("TimerLabel"));
 

@@ -91,6 +91,13 @@ static class Play
 		}
 	}
 
+	// A face button that does not hold the reply's next letter.
+	public static int WrongKey()
+	{
+		string next = Get<UnityEngine.UI.Text>("Reply").text.Substring(Get<UnityEngine.UI.Text>("ReplyTyped").text.Length, 1).ToUpper();
+		return Enumerable.Range(1, 4).First(i => Get<UnityEngine.UI.Text>("Key" + i + "Letter").text != next);
+	}
+
 	public static bool Printed(string line) { return Host.Printed.Contains(line); }
 
 	public static int Count(string line) { return Host.Printed.Count(l => l == line); }

@@ -70,9 +70,7 @@ public class TutorialTests
 	{
 		Play.Tutorial();
 		UntilSaid(TypePrompt);
-		string next = Play.Get<UnityEngine.UI.Text>("Reply").text.Substring(0, 1).ToUpper();
-		int wrong = System.Linq.Enumerable.First(System.Linq.Enumerable.Range(1, 4), i => Play.Get<UnityEngine.UI.Text>("Key" + i + "Letter").text != next);
-		Play.Lines("press Action" + wrong, "wait 1");
+		Play.Lines("press Action" + Play.WrongKey(), "wait 1");
 		Assert.True(Play.Printed("[sound] Message_Error"));
 		Assert.False(Play.Printed(BadInputWarning));
 		Assert.False(Active("BadInput"));
@@ -81,9 +79,7 @@ public class TutorialTests
 		Play.Lines("press Action1");
 		UntilSaid(TimedPrompt);
 		Play.Lines("wait 1.05");
-		next = Play.Get<UnityEngine.UI.Text>("Reply").text.Substring(0, 1).ToUpper();
-		wrong = System.Linq.Enumerable.First(System.Linq.Enumerable.Range(1, 4), i => Play.Get<UnityEngine.UI.Text>("Key" + i + "Letter").text != next);
-		Play.Lines("press Action" + wrong, "wait 1");
+		Play.Lines("press Action" + Play.WrongKey(), "wait 1");
 		Assert.True(Play.Printed(BadInputWarning));
 		Assert.True(Active("BadInput"));
 	}

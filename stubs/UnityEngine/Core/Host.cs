@@ -302,7 +302,7 @@ namespace UnityEngine
 			if (building) built.Add(go);
 		}
 
-		internal static GameObject Instantiate(GameObject original, Transform parent)
+		internal static GameObject Instantiate(GameObject original)
 		{
 			GameObject go = new GameObject(original.name + "(Clone)", false);
 			bool wasBuilding = building;

@@ -48,12 +48,12 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			return Host.Instantiate(original as GameObject, null);
+			return Host.Instantiate(original as GameObject);
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject go = Host.Instantiate(original as GameObject, null);
+			GameObject go = Host.Instantiate(original as GameObject);
 			go.transform.position = position;
 			go.transform.rotation = rotation;
 			return go;
