@@ -25,7 +25,7 @@ public static class Scenes
 		Common(false);
 		GameObject logo = Obj("SplashCanvas");
 		logo.AddComponent<Canvas>();
-		Label("Title", logo.transform, "SMS Racing");
+		Label("Title", logo.transform, "A VR racing game");
 		TBSplashLoader loader = Obj("SplashLoader").AddComponent<TBSplashLoader>();
 		loader.sceneName = "MainMenu";
 		loader.sceneContainer = logo;
@@ -77,7 +77,7 @@ public static class Scenes
 		menu.creditsMenu = Panel("CreditsPanel", root, Vector3.zero, new Vector3(800, 0, 0), false);
 		menu.creditsScroll = Panel("CreditsScroll", menu.creditsMenu.transform, new Vector3(0, -400, 0), new Vector3(0, 400, 0), true);
 		menu.creditsScroll.duration = 20f;
-		Label("CreditsText", menu.creditsScroll.transform, "SMS Racing. Thanks for playing!");
+		Label("CreditsText", menu.creditsScroll.transform, "Thanks for playing!");
 
 		menu.leaderboardsMenu = Panel("LeaderboardsPanel", root, Vector3.zero, new Vector3(800, 0, 0), false);
 		dreamloLeaderBoard server = Obj("dreamloPrefab").AddComponent<dreamloLeaderBoard>();
@@ -293,7 +293,7 @@ public static class Scenes
 		go.AddComponent<CanvasGroup>();
 		go.AddComponent<uTweenAlpha>().duration = 0.5f;
 		TutorialScreens tutorial = go.AddComponent<TutorialScreens>();
-		tutorial.welcome = TutorialPanel(go, "Welcome", "Welcome to SMS Racing. Look down at your phone.");
+		tutorial.welcome = TutorialPanel(go, "Welcome", "Welcome. Look down at your phone.");
 		tutorial.messageIntro = TutorialPanel(go, "MessageIntro", "You have received a message.");
 		tutorial.targetResponse = TutorialPanel(go, "TargetResponse", "This is your response.");
 		tutorial.targetResponse2 = TutorialPanel(go, "TargetResponse2", "Respond using the provided text.");

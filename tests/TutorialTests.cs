@@ -31,7 +31,7 @@ public class TutorialTests
 		Play.Lines("hold RightBumper", "wait 4");
 		Assert.Equal(0f, car.AccelInput);
 		Assert.True(Play.Get<AudioSource>("EngineSound").mute);
-		Assert.True(Play.Printed("[speech] Welcome to SMS Racing. Please look down at your phone."));
+		Assert.Contains(Host.Printed, l => l.StartsWith("[speech] Welcome to ") && l.EndsWith(". Please look down at your phone."));
 		Assert.True(Active("Welcome"));
 
 		UntilSaid(TypePrompt);
