@@ -62,10 +62,11 @@ public static class Program
 				Host.ConnectJoystick(line.Substring(line.IndexOf(' ') + 1).Trim());
 				break;
 			case "trigger":
-				Host.Trigger(Find(words[1]), Find(words[2]));
-				break;
 			case "collide":
-				Host.Collide(Find(words[1]), Find(words[2]));
+				GameObject a = Find(words[1]), b = Find(words[2]);
+				if (a == null || b == null) break;
+				if (words[0] == "trigger") Host.Trigger(a, b);
+				else Host.Collide(a, b);
 				break;
 			case "screen":
 				Screen();
@@ -79,7 +80,7 @@ public static class Program
 	static GameObject Find(string name)
 	{
 		GameObject go = GameObject.Find(name);
-		if (go == null) throw new ArgumentException("no active object named " + name);
+		if (go == null) Host.Print("[host] no active object named " + name);
 		return go;
 	}
 

@@ -159,8 +159,8 @@ public static class Scenes
 		screenIdle.lapTimeText = Label("LapTime", idle.transform, "");
 		screenIdle.lapTimeMilliseconds = Label("LapTimeMilliseconds", idle.transform, "");
 		screenIdle.position = Label("Placement", idle.transform, "");
-		screenIdle.lapCount = Label("LapCount", idle.transform, "");
-		screenIdle.lapTotal = Label("LapTotal", idle.transform, "");
+		screenIdle.lapCount = Label("LapCount", idle.transform, "Lap 1");
+		screenIdle.lapTotal = Label("LapTotal", idle.transform, "of 3");
 		screenIdle.friendFails = new GameObject[3];
 		for (int i = 0; i < 3; i++)
 		{

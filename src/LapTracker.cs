@@ -214,6 +214,9 @@ public class LapTracker : MonoBehaviour
 	// gets the index of the next checkpoint for this player
 	public int GetCheckpointIndex() { return _checkpointIndex; }
 	
+	// whether this car has finished the race
+	public bool HasFinishedRace() { return _finishedRace; }
+	
 	// sets the race time for the specified lap number
 	void SetLapTime(int lapNumber, float time)
 	{

@@ -40,13 +40,12 @@ public class RacePlacementTracker : MonoBehaviour {
 		else _lapTracker.SetEstimatedRacePlacement(_placement);
 	}
 
-	// Checkpoints passed, counting laps. At the finish the lap count stays on the last lap while the
-	// checkpoint index wraps to 0, so a drop means the car has finished.
+	// Checkpoints passed, counting laps; a finished car counts every checkpoint of the race.
 	void UpdateProgress()
 	{
 		int count = _lapManager.GetCheckpointCount();
 		int progress = (_lapTracker.GetCurrentLap() - 1) * count + _lapTracker.GetCheckpointIndex();
-		if (progress < _progress && !_finished)
+		if (_lapTracker.HasFinishedRace() && !_finished)
 		{
 			_finished = true;
 			_finishTime = Time.time;

@@ -59,7 +59,7 @@ public class RaceTests
 		Play.Race(1);
 		Assert.True(GameObject.Find("Checkpoint_03"));
 		Play.Checkpoints("Player", 1, 3);
-		Assert.Equal("", Text("LapCount"));
+		Assert.Equal("Lap 1", Text("LapCount"));
 
 		Play.Checkpoints("Player", 0, 3);
 		Assert.Equal("Lap 2", Text("LapCount"));
@@ -96,6 +96,16 @@ public class RaceTests
 		Assert.Equal(0f, Play.Get<CarController>("Player").AccelInput);
 		Play.Checkpoints("Player", 0, 3);
 		Assert.Equal(1, Play.Count("[warning] Player has completed the race!"));
+	}
+
+	[Fact]
+	public void ACarThatFinishesBetweenTwoFramesIsRankedAsFinished()
+	{
+		Play.Race(1);
+		for (int i = 0; i < 12; i++) Play.Lines("trigger AICar1 Checkpoint_0" + i % 4);
+		Play.Lines("wait 0.5");
+		for (int lap = 0; lap < 3; lap++) Play.Checkpoints("Player", 0, 3);
+		Assert.Equal("2nd", Text("ResultPlacement"));
 	}
 
 	[Fact]
