@@ -151,6 +151,7 @@ public class ScreenIdle : MonoBehaviour
 	public void FailLevel()
 	{
 		_raceManager.SetRaceState(RaceStates.GameOver);
+		_phone.SetPhoneState(PhoneState.Failure);
 		_eventSystem.SetSelectedGameObject(defaultFailButton);
 		_playerCarAudio.ToggleCarAudio(false);
 		_playerControls.SetCanControl(false);

@@ -91,6 +91,16 @@ public class PhoneTests
 	}
 
 	[Fact]
+	public void NoMessageArrivesOnceTheLevelHasFailed()
+	{
+		Play.Race(1);
+		Play.Until(() => Play.Count("[sound] Message_Fail") == 3);
+		Play.Lines("wait 30");
+		Assert.Equal(3, Play.Count("[sound] Message_Receive"));
+		Assert.DoesNotContain(Host.Printed, l => l.StartsWith("[error]"));
+	}
+
+	[Fact]
 	public void UpReadsTheFriendsMessageAndDownTheReply()
 	{
 		Texting();
