@@ -2,7 +2,7 @@
 // order, starts at the first one (or the scene named by its argument), then runs frames of 1/60 s
 // and reads host events from standard input, one a line, until its end:
 //   wait SECONDS | press NAME... | hold NAME | release NAME | axis NAME VALUE | gamepad NAME
-//   trigger A B | collide A B | screen
+//   trigger A B | collide A B | screen | show NAME
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -31,6 +31,7 @@ public static class Program
 		{
 			Run(line);
 		}
+		if (Host.QuitRequested) Host.Print("[host] the game quit");
 		return 0;
 	}
 
@@ -71,6 +72,9 @@ public static class Program
 			case "screen":
 				Screen();
 				break;
+			case "show":
+				Show(words[1]);
+				break;
 			default:
 				Host.Print("[host] unknown line: " + line);
 				break;
@@ -82,6 +86,21 @@ public static class Program
 		GameObject go = GameObject.Find(name);
 		if (go == null) Host.Print("[host] no active object named " + name);
 		return go;
+	}
+
+	// The object's place, turn and whether it is active, and what its renderer's material holds.
+	static void Show(string name)
+	{
+		GameObject go = Host.FindAny(name);
+		if (go == null)
+		{
+			Host.Print("[host] no object named " + name);
+			return;
+		}
+		Transform t = go.transform;
+		Host.Print("[show] " + name + ": position " + t.position + ", rotation " + t.rotation.eulerAngles + ", active " + go.activeInHierarchy);
+		Renderer renderer = go.GetComponent<Renderer>();
+		if (renderer != null && renderer.material.ToString() != "") Host.Print("[show] " + name + " material: " + renderer.material);
 	}
 
 	// A button or key goes down or up; the D-pad also moves the Horizontal and Vertical axes.

@@ -16,6 +16,7 @@ public static class Scenes
 		Host.RegisterScene("Loading", Loading);
 		Host.RegisterScene("track_01", Track);
 		Host.RegisterScene("track_02", Track);
+		Host.RegisterScene("Framework", Framework);
 	}
 
 	// ---- Scenes ----
@@ -318,10 +319,103 @@ public static class Scenes
 		return panel;
 	}
 
+	// The framework's parts and the scene components that the game's scenes don't hold, once each:
+	// Start opens the pause menu (with the menu buttons below Resume and Quit), Select the debug menu.
+	static void Framework()
+	{
+		Common(true);
+
+		GameObject pause = Obj("PauseMenu");
+		pause.AddComponent<Animator>();
+		pause.AddComponent<CanvasGroup>();
+		pause.AddComponent<TBFollowPanel>();
+		TBPauseMenu pauseMenu = pause.AddComponent<TBPauseMenu>();
+		GameObject body = Obj("Body", pause.transform);
+		body.AddComponent<Canvas>();
+		Button resume = MakeButton("ResumeButton", body.transform, pauseMenu.OnResume);
+		Button quit = MakeButton("QuitButton", body.transform, () => pauseMenu.RequestConfirmation("Quit"));
+		Button mainMenu = MenuButton("Main Menu", body.transform, TBMenuButton.LookButtonType.SceneChange);
+		mainMenu.GetComponent<TBMenuButton>().value = "MainMenu";
+		Chain(resume, quit, mainMenu, MenuButton("Reset Level", body.transform, TBMenuButton.LookButtonType.ResetLevel),
+			MenuButton("Quit Game", body.transform, TBMenuButton.LookButtonType.QuitGame));
+		pauseMenu.confirmationPanel = Obj("ConfirmationPanel", body.transform);
+		pauseMenu.confirmationText = Label("ConfirmationText", pauseMenu.confirmationPanel.transform, "");
+		Chain(MakeButton("CancelButton", pauseMenu.confirmationPanel.transform, pauseMenu.CancelAction),
+			MakeButton("ConfirmButton", pauseMenu.confirmationPanel.transform, pauseMenu.ConfirmAction));
+
+		GameObject debug = Obj("DebugMenu");
+		debug.AddComponent<Canvas>();
+		debug.AddComponent<CanvasGroup>();
+		debug.AddComponent<TBDebugMenu>();
+		MakeButton("Toggle Invulnerable", debug.transform, () => { }).gameObject.SetActive(false);
+
+		// The third-person character is the player that the pickup is drawn to.
+		Obj("FollowCam").AddComponent<TB3rdPersonFollowCam>();
+		GameObject player = Obj("Player");
+		player.AddComponent<Collider>();
+		player.AddComponent<TBThirdPersonCharacterController>();
+		player.AddComponent<TBThirdPersonCharacterInput>();
+		GameObject coin = Obj("Coin");
+		coin.transform.position = new Vector3(0, 0, 10);
+		coin.AddComponent<TBPickupItem>().moveTowardsPlayer = true;
+		coin.AddComponent<Collectible>();
+
+		Obj("Panel").AddComponent<TBFollowPanel>().transform.position = new Vector3(5, 5, 5);
+		Obj("Billboard").AddComponent<TBBillboardButton>().transform.position = new Vector3(3, 0, 0);
+		Obj("Helpers").AddComponent<TBHelpers>();
+
+		GameObject ground = Obj("Ground");
+		ground.AddComponent<Collider>().size = new Vector3(100, 1, 100);
+		Material groundShader = ground.AddComponent<Renderer>().material;
+		Obj("Balloon").AddComponent<TBBlobShadow>().transform.position = new Vector3(10, 3, 0);
+		GameObject water = Obj("Water");
+		water.AddComponent<Renderer>();
+		water.AddComponent<TBScrollTexture>().uvAnimationRate = new Vector2(0.5f, 0);
+		Obj("Windmill").AddComponent<RotateObject>().axisSpeed = new Vector3(0, 90, 0);
+		Obj("Head").AddComponent<MouseLook>();
+
+		// A falling ball (the stand-in has no gravity, so it is given a speed) that respawns, with
+		// its shadow on the ground's shader.
+		Spawner spawner = Obj("Ball").AddComponent<Spawner>();
+		spawner.startPosition = new Vector3(-5, 10, 0);
+		spawner.underY = -5;
+		spawner.gameObject.AddComponent<Rigidbody>().velocity = new Vector3(0, -5, 0);
+		spawner.gameObject.AddComponent<PlayerShadow>().shadowMaterial = groundShader;
+
+		GameObject exit = Obj("Exit");
+		exit.AddComponent<Collider>().isTrigger = true;
+		exit.AddComponent<LevelJump>().levelName = "MainMenu";
+		qb_Group group = Obj("Rocks").AddComponent<qb_Group>();
+		group.groupName = "Rocks";
+		GameObject rock = Obj("Rock");
+		rock.transform.position = new Vector3(-10, 0, 5);
+		group.AddObject(rock);
+	}
+
+	// The smallest receiver of a pickup's collection: it logs it and removes the item.
+	class Collectible : MonoBehaviour
+	{
+		void CollectTBPickupItem()
+		{
+			Debug.Log("Collected " + name);
+			Destroy(gameObject);
+		}
+	}
+
 	// ---- Parts ----
 
+	// A UI Button whose click carries out a TBMenuButton's action.
+	static Button MenuButton(string name, Transform parent, TBMenuButton.LookButtonType type)
+	{
+		TBMenuButton action = null;
+		Button button = MakeButton(name, parent, () => action.OnClick());
+		action = button.gameObject.AddComponent<TBMenuButton>();
+		action.buttonType = type;
+		return button;
+	}
+
 	// Every scene: the managers, the camera rig with a screen fade on each eye, and the UI's event system.
-	public static EventSystem Common(bool withUI)
+	static EventSystem Common(bool withUI)
 	{
 		Obj("TBManagers").AddComponent<TBManagers>();
 		GameObject rig = Obj("TBCameraRig");
@@ -377,7 +471,7 @@ public static class Scenes
 		return tween;
 	}
 
-	public static Button MakeButton(string name, Transform parent, UnityAction onClick)
+	static Button MakeButton(string name, Transform parent, UnityAction onClick)
 	{
 		GameObject go = Obj(name, parent);
 		Button button = go.AddComponent<Button>();
@@ -413,7 +507,7 @@ public static class Scenes
 		return label;
 	}
 
-	public static GameObject Obj(string name, Transform parent = null)
+	static GameObject Obj(string name, Transform parent = null)
 	{
 		GameObject go = new GameObject(name);
 		if (parent != null) go.transform.parent = parent;

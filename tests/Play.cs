@@ -15,17 +15,6 @@ static class Play
 		Host.LoadScene(scene);
 	}
 
-	// A scene of the test's own, with what every scene holds (managers, camera rig, event system).
-	public static void Scene(System.Action build)
-	{
-		Host.Echo = false;
-		Host.Reset();
-		Scenes.Register();
-		Host.RegisterScene("Test", () => { Scenes.Common(true); build(); });
-		Host.LoadScene("Test");
-		Host.Step();
-	}
-
 	// The main menu with a gamepad connected, ready for input.
 	public static void Menu()
 	{

@@ -33,10 +33,10 @@ public class TBMenuButton : MonoBehaviour {
 	public void OnClick() {
 		switch(buttonType) {
 			case LookButtonType.SceneChange:
-				// The real destination is saved on the scene manager, and the "LoadingScene" scene
+				// The real destination is saved on the scene manager, and the "Loading" scene
 				// loads first.
 				_TBSceneManager.sceneToLoad = value;
-				_TBSceneManager.ChangeScene("LoadingScene", true);
+				_TBSceneManager.ChangeScene("Loading", true);
 				break;
 			case LookButtonType.ResetLevel:
 				// Restart loads the current scene again by name.

@@ -74,6 +74,15 @@ namespace UnityEngine
 		public void SetTextureOffset (string name, Vector2 value) { offsets[name] = value; }
 		public Vector2 GetTextureOffset (string name) { Vector2 v; offsets.TryGetValue(name, out v); return v; }
 		public bool SetPass (int pass) { return true; }
+
+		// What the material holds, as the host prints it.
+		public override string ToString ()
+		{
+			List<string> held = new List<string>();
+			foreach (var o in offsets) held.Add(o.Key + " offset " + (Vector3)o.Value);
+			foreach (var v in vectors) held.Add(v.Key + " " + new Vector3(v.Value.x, v.Value.y, v.Value.z));
+			return string.Join(", ", held);
+		}
 	}
 
 	public class Shader : Object {}

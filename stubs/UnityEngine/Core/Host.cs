@@ -104,6 +104,9 @@ namespace UnityEngine
 			else if (Input.held.Remove(name)) Input.up.Add(name);
 		}
 
+		// An object of that name, active or not, for the host's show line.
+		public static GameObject FindAny(string name) { return objects.Find(go => go.name == name && !go.destroyed); }
+
 		public static void SetAxis(string name, float value) { Input.axes[name] = value; }
 
 		public static void ConnectJoystick(string name) { Input.joysticks.Add(name); }
