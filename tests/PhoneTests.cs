@@ -94,7 +94,7 @@ public class PhoneTests
 	public void NoMessageArrivesOnceTheLevelHasFailed()
 	{
 		Play.Race(1);
-		Play.Until(() => Play.Count("[sound] Message_Fail") == 3);
+		for (int friend = 1; friend <= 3; friend++) Play.Until(() => Play.Count("[sound] Message_Fail") == friend);
 		Play.Lines("wait 30");
 		Assert.Equal(3, Play.Count("[sound] Message_Receive"));
 		Assert.DoesNotContain(Host.Printed, l => l.StartsWith("[error]"));
