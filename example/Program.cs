@@ -100,7 +100,8 @@ public static class Program
 		Transform t = go.transform;
 		Host.Print("[show] " + name + ": position " + t.position + ", rotation " + t.rotation.eulerAngles + ", active " + go.activeInHierarchy);
 		Renderer renderer = go.GetComponent<Renderer>();
-		if (renderer != null && renderer.material.ToString() != "") Host.Print("[show] " + name + " material: " + renderer.material);
+		string held = renderer == null ? "" : renderer.material.ToString();
+		if (held != "") Host.Print("[show] " + name + " material: " + held);
 	}
 
 	// A button or key goes down or up; the D-pad also moves the Horizontal and Vertical axes.
