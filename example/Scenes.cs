@@ -328,7 +328,6 @@ public static class Scenes
 		GameObject pause = Obj("PauseMenu");
 		pause.AddComponent<Animator>();
 		pause.AddComponent<CanvasGroup>();
-		pause.AddComponent<TBFollowPanel>();
 		TBPauseMenu pauseMenu = pause.AddComponent<TBPauseMenu>();
 		GameObject body = Obj("Body", pause.transform);
 		body.AddComponent<Canvas>();

@@ -202,10 +202,11 @@ public class DriverAI : MonoBehaviour {
 		_hasMessage = val;
 		messageIndicatorBubble.SetActive(val);
 		Debug.Log("Has Message: " + _hasMessage.ToString());
-		// Each true counts a message and starts another response coroutine.
+		// Each true counts a message and starts its response, in place of one still running.
 		if (val) {
 			_totalMessagesReceived+=1;
-			StartCoroutine(RespondToMessage());			
+			StopCoroutine("RespondToMessage");
+			StartCoroutine("RespondToMessage");			
 		}
 	}
 

@@ -94,6 +94,19 @@ public class PhoneInput : MonoBehaviour {
             stickLeft = false;
         }
 
+        if (TBGamepad.GetAxis(TBInputType.DPadX) < 0f)
+        {
+            if (!padLeft)
+            {
+                padLeft = true;
+                return true;
+            }
+        }
+        else
+        {
+            padLeft = false;
+        }
+
         return false;
     }
 
@@ -115,6 +128,19 @@ public class PhoneInput : MonoBehaviour {
         else
         {
             stickRight = false;
+        }
+
+        if (TBGamepad.GetAxis(TBInputType.DPadX) > 0f)
+        {
+            if (!padRight)
+            {
+                padRight = true;
+                return true;
+            }
+        }
+        else
+        {
+            padRight = false;
         }
 
         return false;

@@ -104,7 +104,8 @@ public class WidgetNotification : MonoBehaviour {
 		_tweenAlpha.Play(uTools.PlayDirection.Forward);
 		_tweenScale.Play(uTools.PlayDirection.Forward);
 		
-		//tween off
+		//tween off, in place of a hide still pending from an earlier notification
+		CancelInvoke("HideNotification");
 		Invoke("HideNotification", duration);
 		
 		

@@ -16,6 +16,12 @@ public class MainMenuTests
 
 		Play.Lines("wait 0.5");
 		Assert.Equal("MainMenu", Application.loadedLevelName);
+
+		// A splash with one fade uses it for both slots.
+		Play.Start("Splash");
+		Object.DestroyImmediate(Play.Get<TBScreenFade>("RightEyeAnchor"));
+		Play.Lines("wait 3.7");
+		Assert.Equal("MainMenu", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -115,6 +121,10 @@ public class MainMenuTests
 		Assert.False(Play.Get<Canvas>("HelpMenu").enabled);
 		Play.Lines("wait 1.5");
 		Assert.True(Play.Get<Canvas>("HelpMenu").enabled);
+
+		// A pad that reports its D-pad as an axis.
+		Play.Lines("axis Horizontal -1", "wait 1");
+		Assert.False(Play.Get<Canvas>("HelpMenu").enabled);
 	}
 
 	[Fact]

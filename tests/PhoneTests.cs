@@ -180,5 +180,12 @@ public class PhoneTests
 		Assert.True(Play.Get<Canvas>("WidgetNotification").enabled);
 		Play.Lines("wait 1.5");
 		Assert.False(Play.Get<Canvas>("WidgetNotification").enabled);
+
+		// A second notification keeps its own time, not the first one's.
+		phone.SendNewNotification(PhoneNotificationType.Checkpoint);
+		Play.Lines("wait 0.8");
+		phone.SendNewNotification(PhoneNotificationType.LapTime, "01:02");
+		Play.Lines("wait 0.6");
+		Assert.True(Play.Get<Canvas>("WidgetNotification").enabled);
 	}
 }

@@ -180,6 +180,15 @@ public class RaceTests
 		Assert.True(ai.lateralWanderDistance > wander * 2);
 		Play.Until(() => ai.lateralWanderDistance == wander);
 		Play.Until(() => !bubble.activeSelf);
+
+		// Messages that arrive while the driver still answers one replace it: while it texts, the bubble shows.
+		DriverAI driver = Play.Get<DriverAI>("AICar2");
+		for (int frame = 0; frame < 900; frame++)
+		{
+			if (frame % 60 == 0 && frame < 240) driver.ReceiveTextMessage();
+			Host.Step();
+			Assert.True(bubble.activeSelf || ai.lateralWanderDistance == wander);
+		}
 	}
 
 	[Fact]

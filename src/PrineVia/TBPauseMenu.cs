@@ -93,7 +93,9 @@ public class TBPauseMenu : MonoBehaviour {
 	public void Unpause() {
 		_animator.SetBool("MenuActive", true);
 		_animator.SetTrigger("PausePressed");
-		_followPanel.enabled = false;
+		if(_followPanel != null) {
+			_followPanel.enabled = false;
+		}
 		MasterAudio.PlaySound3DAtTransform("Menu_Disappear", transform, 1.0f, null, 0.0f, null, false, false);
 		Invoke("ToggleAnimator", 0.5f);
 	}

@@ -55,6 +55,9 @@ namespace PrineVia{
 		void Fade (bool on, float s) {
 			if(screenFade[0] == null){ 
 				screenFade = FindObjectsOfType(typeof(TBScreenFade)) as TBScreenFade[];
+				if(screenFade.Length < 2){
+					System.Array.Resize(ref screenFade, 2);
+				}
 				if(screenFade[1] == null){
 					screenFade[1] = screenFade[0];
 				}
