@@ -146,7 +146,7 @@ public class LapTracker : MonoBehaviour
 			{
 				MasterAudio.PlaySound("Lap_Complete");
 				_phoneScreen.UpdateLapCount(_currentLap, _lapManager.GetTotalLaps());
-				_phoneScreen.StartNewLapTimer(Time.realtimeSinceStartup);
+				_phoneScreen.StartNewLapTimer(Time.time);
 				if (lapNum == _lapManager.GetTotalLaps())
 				{
 					TTSManager.Speak("Final Lap", true);

@@ -27,8 +27,7 @@ public class RaceTimeManager : MonoBehaviour
         // Zero start time means the timer has not started; callers then get -1.
         if (_startTime > 0F)
         {
-            // Uses scaled game time, while the phone lap timer is fed unscaled
-            // realtimeSinceStartup, so the two can differ if time scale changes.
+            // Uses scaled game time, as the phone lap timer does.
             return Time.time - _startTime;
         }
 
@@ -46,13 +45,13 @@ public class RaceTimeManager : MonoBehaviour
         string format = showMilliseconds ? "F3" : "F0";
 
         // E.g. 75.5 seconds gives 1 minute and 15.5 seconds, shown as "01:15.500" or with F0
-        // "01:16" after rounding.
+        // "01:16": the time is rounded first, so a rounded-up 59.6 s rolls over to the next minute.
+        unformattedTime = (float)System.Math.Round(unformattedTime, showMilliseconds ? 3 : 0, System.MidpointRounding.AwayFromZero);
         int minutes = Mathf.FloorToInt(unformattedTime / 60F);
         float seconds = unformattedTime - minutes * 60F;
 
 		string minutesFormatted = (minutes < 10) ? "0" + minutes : minutes.ToString();
-		// Pads to two digits; values between 9.5 and 10 can round up under F0 without padding
-		// being removed, e.g. "010".
+		// Pads to two digits.
 		string secondsFormatted = (seconds < 10F) ? "0" + seconds.ToString(format) : seconds.ToString(format);
 
 		string formattedRaceString = minutesFormatted + ":" + secondsFormatted;
@@ -71,7 +70,7 @@ public class RaceTimeManager : MonoBehaviour
             Debug.LogWarning("The race timer has already started! You shouldn't be trying to start it again.");
             return;
         }
-		_idleScreen.StartNewLapTimer(Time.realtimeSinceStartup);
+		_idleScreen.StartNewLapTimer(Time.time);
         _startTime = Time.time;
         _timerStarted = true;
     }

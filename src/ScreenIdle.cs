@@ -78,9 +78,9 @@ public class ScreenIdle : MonoBehaviour
 	//updates the lap time text
 	private void UpdateText()
 	{
-		// Uses real time rather than game time, so the display keeps counting while Time.timeScale
-		// is 0 during pause.
-		lapTime = Time.realtimeSinceStartup - lapStartTime;
+		// Uses game time, like the race timer, so the display stops while Time.timeScale is 0
+		// during pause.
+		lapTime = Time.time - lapStartTime;
 				
 		int time = (int) lapTime;
 		

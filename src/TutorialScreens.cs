@@ -104,6 +104,8 @@ public class TutorialScreens : MonoBehaviour {
 		//wait for target hit
 		if(!advanceToNextTutorial)
 			yield return StartCoroutine(WaitForAdvance());
+		// A reply typed during the waits above leaves the flag set; cleared so the send is waited for.
+		advanceToNextTutorial = false;
 
 		TTSManager.Speak(
 			"Press the bottom button to send your completed message.");

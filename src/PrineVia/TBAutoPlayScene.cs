@@ -15,7 +15,7 @@ namespace PrineVia{
 
 	 	void Start(){
 	 		_tb.Get<TBSceneManager>(obj => _TBSceneManager = obj as TBSceneManager);
-			Invoke("AdvanceScene", 1);
+			Invoke("AdvanceScene", seconds);
 	 	}
 
 	 	private void AdvanceScene(){

@@ -64,7 +64,7 @@ public class TBControllerButtons : MonoBehaviour {
 	// Update is called once per frame
 	void LateUpdate () {
 		if(bounceOnPress) {
-			if(control.WasPressed) {
+			if(control != null && control.WasPressed) {
 				PunchScale();
 			}
 		}

@@ -109,7 +109,7 @@ namespace PrineVia{
 				if(on){
 					fadeCanvasGroup.alpha = 0;
 					while(fadeCanvasGroup.alpha < 1){
-						fadeCanvasGroup.alpha += speed * Time.realtimeSinceStartup - realTime;
+						fadeCanvasGroup.alpha += speed * (Time.realtimeSinceStartup - realTime);
 						if(fadeCanvasGroup.alpha > 1){
 							fadeCanvasGroup.alpha = 1;
 						}

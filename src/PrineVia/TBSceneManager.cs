@@ -165,12 +165,12 @@ public class TBSceneManager : MonoBehaviour {
 		}
 
 		if(on) {
-			StartCoroutine(screenFade[0].FadeIn(null, s));
-			StartCoroutine(screenFade[1].FadeIn(null, s));
+			screenFade[0].StartCoroutine(screenFade[0].FadeIn(null, s));
+			screenFade[1].StartCoroutine(screenFade[1].FadeIn(null, s));
 		}
 		else {
-			StartCoroutine(screenFade[0].FadeOut(null, s));
-			StartCoroutine(screenFade[1].FadeOut(null, s));
+			screenFade[0].StartCoroutine(screenFade[0].FadeOut(null, s));
+			screenFade[1].StartCoroutine(screenFade[1].FadeOut(null, s));
 		}
 	}
 
