@@ -67,7 +67,7 @@ public class MessageTimer : MonoBehaviour
         while (t < workingTimeLimit)
         {
             fillSpriteBG.fillAmount = 1f - t / workingTimeLimit;
-            fillSpriteBG.color = Color.Lerp(normalColor, dangerColor, t / (float)workingTimeLimit);
+            fillSpriteBG.color = Color.Lerp(normalColor, dangerColor, t / workingTimeLimit);
             timeLabel.color = fillSpriteBG.color;
             t += Time.deltaTime;
             yield return new WaitForEndOfFrame();

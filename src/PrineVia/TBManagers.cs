@@ -44,10 +44,10 @@ public class TBManagers : MonoBehaviour {
 	/// </summary>
 	public void Set<T>(T script, bool parent = false, bool super = false) where T : MonoBehaviour {
 		if(references.ContainsKey(typeof(T).ToString())) {
-			references[typeof(T).ToString()] = script as MonoBehaviour;
+			references[typeof(T).ToString()] = script;
 		}
 		else {
-			references.Add(typeof(T).ToString(), script as MonoBehaviour);
+			references.Add(typeof(T).ToString(), script);
 		}
 
 		if(requests.ContainsKey(typeof(T).ToString())) {
@@ -61,10 +61,10 @@ public class TBManagers : MonoBehaviour {
 		}
 		if(super) {
 			if(superReferences.ContainsKey(typeof(T).ToString())) {
-				superReferences[typeof(T).ToString()] = script as MonoBehaviour;
+				superReferences[typeof(T).ToString()] = script;
 			}
 			else {
-				superReferences.Add(typeof(T).ToString(), script as MonoBehaviour);
+				superReferences.Add(typeof(T).ToString(), script);
 			}
 		}
 	}
