@@ -27,7 +27,6 @@ public class DetectGamepadScreen : MonoBehaviour {
 	IEnumerator DetectController()
 	{
 		bool connected = false;
-		bool first = true;
 
 
 
@@ -45,10 +44,6 @@ public class DetectGamepadScreen : MonoBehaviour {
 			}
 			else
 			{
-				if (first) 
-				{ 
-					first = false;
-				}
 				yield return new WaitForSeconds(0.25F);
 			}
 		}

@@ -53,14 +53,12 @@ public class ScreenResults : MonoBehaviour
 		messagesSent.text = messages.ToString();
 
 		//time
-		float t = time;
-		
-		int time2 = (int) t;
+		int time2 = (int) time;
 		
 		int minutes = time2 / 60;
 		int seconds = time2 % 60;
 		// Same split as the lap timer: 83.25s gives "01:23:250".
-		int milliseconds = (int) (t * 1000);
+		int milliseconds = (int) (time * 1000);
 		
 		milliseconds %= 1000;
 

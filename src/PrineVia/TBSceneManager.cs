@@ -121,9 +121,7 @@ public class TBSceneManager : MonoBehaviour {
 		}
 
 		bool fading = true;
-		int i = 0;
 		while(fading) {
-			i++;
 			fading = screenFade[0].IsFading();
 			yield return 0;
 		}

@@ -46,7 +46,6 @@ namespace PrineVia{
 		IEnumerator DelayedSceneLoad(){
 			yield return new WaitForSeconds(seconds);
 			Debug.Log("[LoadLevel] " + sceneName + " Time: " + Time.time);
-			float startTime = Time.realtimeSinceStartup;
 			Fade(false, 0.5f);
 			yield return new WaitForSeconds(0.5f);
 			Application.LoadLevel(sceneName);
