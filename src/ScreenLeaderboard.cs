@@ -198,10 +198,10 @@ public class ScreenLeaderboard : MonoBehaviour
 	//format time easily for leaderboards
 	public string FormatTime(float time)
 	{
-		int time2 = (int) time;
+		int wholeSeconds = (int) time;
 		
-		int minutes = time2 / 60;
-		int seconds = time2 % 60;
+		int minutes = wholeSeconds / 60;
+		int seconds = wholeSeconds % 60;
 		int milliseconds = (int) (time * 1000);
 		
 		milliseconds %= 1000;

@@ -53,10 +53,10 @@ public class ScreenResults : MonoBehaviour
 		messagesSent.text = messages.ToString();
 
 		//time
-		int time2 = (int) time;
+		int wholeSeconds = (int) time;
 		
-		int minutes = time2 / 60;
-		int seconds = time2 % 60;
+		int minutes = wholeSeconds / 60;
+		int seconds = wholeSeconds % 60;
 		// Same split as the lap timer: 83.25s gives "01:23:250".
 		int milliseconds = (int) (time * 1000);
 		
