@@ -20,8 +20,8 @@ public class MessageGenerator : MonoBehaviour
 		_npcMessagesRaw = Resources.Load<TextAsset>("Prompts");
 		_playerResponsesRaw = Resources.Load<TextAsset>("Responses");
 		// form the lists of messages from the raw text assets
-		_npcMessages = _npcMessagesRaw.text.Split("\n"[0]).ToList();
-		_playerResponse = _playerResponsesRaw.text.Split("\n"[0]).ToList();
+		_npcMessages = _npcMessagesRaw.text.Split('\n').ToList();
+		_playerResponse = _playerResponsesRaw.text.Split('\n').ToList();
 	}
     /// <summary>
     /// The difficulty argument is not used; prompt and response are picked independently at random.

@@ -256,7 +256,7 @@ public class MessageInput : MonoBehaviour
     {
         // Holds 39 characters: A to Z, the digits 0 to 8, and four symbols. These are the only
         // characters used as decoys.
-        letterBank = new char[39] { "A".ToCharArray()[0], "B".ToCharArray()[0], "C".ToCharArray()[0], "D".ToCharArray()[0], "E".ToCharArray()[0], "F".ToCharArray()[0], "G".ToCharArray()[0], "H".ToCharArray()[0], "I".ToCharArray()[0], "J".ToCharArray()[0], "K".ToCharArray()[0], "L".ToCharArray()[0], "M".ToCharArray()[0], "N".ToCharArray()[0], "O".ToCharArray()[0], "P".ToCharArray()[0], "Q".ToCharArray()[0], "R".ToCharArray()[0], "S".ToCharArray()[0], "T".ToCharArray()[0], "U".ToCharArray()[0], "V".ToCharArray()[0], "W".ToCharArray()[0], "X".ToCharArray()[0], "Y".ToCharArray()[0], "Z".ToCharArray()[0], "0".ToCharArray()[0], "1".ToCharArray()[0], "2".ToCharArray()[0], "3".ToCharArray()[0], "4".ToCharArray()[0], "5".ToCharArray()[0], "6".ToCharArray()[0], "7".ToCharArray()[0], "8".ToCharArray()[0], "!".ToCharArray()[0], "?".ToCharArray()[0], "$".ToCharArray()[0], "#".ToCharArray()[0] };
+        letterBank = new char[39] { 'A', 'B', 'C', 'D', 'E', 'F', 'G', 'H', 'I', 'J', 'K', 'L', 'M', 'N', 'O', 'P', 'Q', 'R', 'S', 'T', 'U', 'V', 'W', 'X', 'Y', 'Z', '0', '1', '2', '3', '4', '5', '6', '7', '8', '!', '?', '$', '#' };
     }
 
 }
