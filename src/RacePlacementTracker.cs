@@ -10,6 +10,7 @@ public class RacePlacementTracker : MonoBehaviour {
 	LapTracker _lapTracker;
 	LapManager _lapManager;
 	ScreenIdle _phoneScreen;
+	RacePlacementTracker[] _cars;
 
 	int _progress;
 	bool _finished;
@@ -21,6 +22,9 @@ public class RacePlacementTracker : MonoBehaviour {
 		_lapTracker = GetComponent<LapTracker>();
 		_lapManager = FindObjectOfType<LapManager>();
 		_phoneScreen = FindObjectOfType<ScreenIdle>();
+		// Every car of the scene, found once; a car switched off later (AI drivers outside a race)
+		// is skipped below.
+		_cars = FindObjectsOfType<RacePlacementTracker>();
 	}
 
 	void Update()
@@ -28,9 +32,9 @@ public class RacePlacementTracker : MonoBehaviour {
 		UpdateProgress();
 
 		int placement = 1;
-		foreach (RacePlacementTracker other in FindObjectsOfType<RacePlacementTracker>())
+		foreach (RacePlacementTracker other in _cars)
 		{
-			if (other != this && other.IsAheadOf(this)) placement++;
+			if (other != this && other.gameObject.activeInHierarchy && other.IsAheadOf(this)) placement++;
 		}
 
 		if (placement == _placement) return;
