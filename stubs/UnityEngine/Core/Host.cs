@@ -185,7 +185,7 @@ namespace UnityEngine
 				if (!c.done && Alive(c) && c.waitFor is WaitForEndOfFrame && c.yieldedFrame <= frame) c.Advance();
 			}
 
-			foreach (Object o in destroyQueue.ToArray()) DestroyImmediateAny(o);
+			foreach (Object o in destroyQueue.ToArray()) Object.DestroyImmediate(o);
 			destroyQueue.Clear();
 
 			AsyncOperation ready = loads.Find(op => op.allowSceneActivation && op.progress >= 0.9f);
@@ -356,13 +356,6 @@ namespace UnityEngine
 				if (c.awoken && c is Behaviour && ((Behaviour)c).enabled) Message(c, "OnDisable");
 				if (c is MonoBehaviour) ((MonoBehaviour)c).StopAllCoroutines();
 			}
-		}
-
-		static void DestroyImmediateAny(Object o)
-		{
-			if (o is GameObject) DestroyObject((GameObject)o);
-			else if (o is Component) DestroyComponent((Component)o);
-			else o.destroyed = true;
 		}
 
 		internal static void DestroyObject(GameObject go)
