@@ -7,8 +7,6 @@ using Xunit;
 
 public class PhoneTests
 {
-	static string Text(string name) { return Play.Get<Text>(name).text; }
-
 	static Phone ThePhone() { return Play.Get<Phone>("Phone"); }
 
 	// A race whose first message has arrived and takes input.
@@ -29,15 +27,15 @@ public class PhoneTests
 		Assert.Equal(PhoneState.Idle, ThePhone().GetPhoneState());
 		Play.Until(() => ThePhone().GetPhoneState() == PhoneState.Texting);
 		Assert.True(Play.Printed("[sound] Message_Receive"));
-		Assert.Equal("New Message", Text("NotificationLabel"));
-		Assert.Contains(Text("FriendMessage"), Lines("Prompts.txt"));
-		Assert.Contains(Lines("Responses.txt"), r => r.Substring(0, r.Length - 1) == Text("Reply"));
+		Assert.Equal("New Message", Play.Text("NotificationLabel"));
+		Assert.Contains(Play.Text("FriendMessage"), Lines("Prompts.txt"));
+		Assert.Contains(Lines("Responses.txt"), r => r.Substring(0, r.Length - 1) == Play.Text("Reply"));
 
 		Play.Lines("wait 1.05");
 		Assert.Equal(Vector3.zero, GameObject.Find("MessagesScreen").transform.localPosition);
-		Assert.Equal("10", Text("TimerLabel"));
+		Assert.Equal("10", Play.Text("TimerLabel"));
 		Play.Lines("wait 3.2");
-		Assert.Equal("7", Text("TimerLabel"));
+		Assert.Equal("7", Play.Text("TimerLabel"));
 		Image fill = Play.Get<Image>("TimerFill");
 		Assert.InRange(fill.fillAmount, 0.65f, 0.75f);
 		Assert.True(fill.color.r > 0.3f && fill.color.g < 0.6f);
@@ -49,7 +47,7 @@ public class PhoneTests
 		Texting();
 		Play.Lines("press Action" + Play.WrongKey());
 		Assert.True(Play.Printed("[sound] Message_Error"));
-		Assert.Equal("8", Text("TimerLabel"));
+		Assert.Equal("8", Play.Text("TimerLabel"));
 
 		Play.TypeReply();
 		Assert.True(GameObject.Find("SendIcon"));
@@ -58,7 +56,7 @@ public class PhoneTests
 		Assert.InRange(hands.GetInteger("buttonID"), 1, 4);
 		Play.Lines("press Action1", "wait 0.1");
 		Assert.Equal(1, Play.Count("[sound] Message_Send"));
-		Assert.Equal("Message Sent", Text("NotificationLabel"));
+		Assert.Equal("Message Sent", Play.Text("NotificationLabel"));
 		Assert.Equal(1, Object.FindObjectOfType<MessagesScreen>().GetSuccesfulMessagesCount());
 
 		Play.Lines("wait 11");
@@ -105,9 +103,9 @@ public class PhoneTests
 	{
 		Texting();
 		Play.Lines("press DPadUp");
-		Assert.True(Play.Printed("[speech] " + Text("FriendMessage")));
+		Assert.True(Play.Printed("[speech] " + Play.Text("FriendMessage")));
 		Play.Lines("press DPadDown");
-		Assert.True(Play.Printed("[speech] " + Text("Reply")));
+		Assert.True(Play.Printed("[speech] " + Play.Text("Reply")));
 	}
 
 	[Fact]
@@ -173,8 +171,8 @@ public class PhoneTests
 		foreach (object[] kind in kinds)
 		{
 			phone.SendNewNotification((PhoneNotificationType)kind[0], "01:02");
-			Assert.Equal((string)kind[1], Text("NotificationLabel"));
-			Assert.Equal((string)kind[2], Text("NotificationSecondLine"));
+			Assert.Equal((string)kind[1], Play.Text("NotificationLabel"));
+			Assert.Equal((string)kind[2], Play.Text("NotificationSecondLine"));
 			Assert.Equal((Color)(Color32)kind[3], Play.Get<Text>("NotificationLabel").color);
 		}
 		Assert.True(Play.Get<Canvas>("WidgetNotification").enabled);

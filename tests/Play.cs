@@ -71,11 +71,11 @@ static class Play
 	// Presses the face button that holds the reply's next letter, until the reply is typed.
 	public static void TypeReply()
 	{
-		string reply = Get<UnityEngine.UI.Text>("Reply").text;
-		while (Get<UnityEngine.UI.Text>("ReplyTyped").text.Length < reply.Length)
+		string reply = Text("Reply");
+		while (Text("ReplyTyped").Length < reply.Length)
 		{
-			string next = reply[Get<UnityEngine.UI.Text>("ReplyTyped").text.Length].ToString().ToUpper();
-			int key = Enumerable.Range(1, 4).First(i => Get<UnityEngine.UI.Text>("Key" + i + "Letter").text == next);
+			string next = reply[Text("ReplyTyped").Length].ToString().ToUpper();
+			int key = Enumerable.Range(1, 4).First(i => Text("Key" + i + "Letter") == next);
 			Lines("press Action" + key, "wait 0.05");
 		}
 	}
@@ -83,8 +83,8 @@ static class Play
 	// A face button that does not hold the reply's next letter.
 	public static int WrongKey()
 	{
-		string next = Get<UnityEngine.UI.Text>("Reply").text.Substring(Get<UnityEngine.UI.Text>("ReplyTyped").text.Length, 1).ToUpper();
-		return Enumerable.Range(1, 4).First(i => Get<UnityEngine.UI.Text>("Key" + i + "Letter").text != next);
+		string next = Text("Reply").Substring(Text("ReplyTyped").Length, 1).ToUpper();
+		return Enumerable.Range(1, 4).First(i => Text("Key" + i + "Letter") != next);
 	}
 
 	public static bool Printed(string line) { return Host.Printed.Contains(line); }
@@ -92,6 +92,8 @@ static class Play
 	public static int Count(string line) { return Host.Printed.Count(l => l == line); }
 
 	public static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+
+	public static string Text(string name) { return Get<UnityEngine.UI.Text>(name).text; }
 
 	public static string Selected() { return EventSystem.current.currentSelectedGameObject.name; }
 }

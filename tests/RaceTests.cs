@@ -5,8 +5,6 @@ using Xunit;
 
 public class RaceTests
 {
-	static string Text(string name) { return Play.Get<Text>(name).text; }
-
 	[Fact]
 	public void ARaceWaitsThenCountsDownAndStarts()
 	{
@@ -33,7 +31,7 @@ public class RaceTests
 		Assert.False(Play.Get<CarAIControl>("AICar2").driving);
 		Play.Lines("wait 1");
 		Assert.True(Play.Get<CarAIControl>("AICar2").driving);
-		Assert.Equal("00:01", Text("LapTime"));
+		Assert.Equal("00:01", Play.Text("LapTime"));
 		Play.Lines("wait 10");
 		Assert.Equal(PhoneState.Texting, Play.Get<Phone>("Phone").GetPhoneState());
 	}
@@ -59,18 +57,18 @@ public class RaceTests
 		Play.Race(1);
 		Assert.True(GameObject.Find("Checkpoint_03"));
 		Play.Checkpoints("Player", 1, 3);
-		Assert.Equal("Lap 1", Text("LapCount"));
+		Assert.Equal("Lap 1", Play.Text("LapCount"));
 
 		Play.Checkpoints("Player", 0, 3);
-		Assert.Equal("Lap 2", Text("LapCount"));
-		Assert.Equal("of 3", Text("LapTotal"));
-		Assert.Equal("2", Text("NotificationLabel"));
-		Assert.Equal("Laps Remaining", Text("NotificationSecondLine"));
+		Assert.Equal("Lap 2", Play.Text("LapCount"));
+		Assert.Equal("of 3", Play.Text("LapTotal"));
+		Assert.Equal("2", Play.Text("NotificationLabel"));
+		Assert.Equal("Laps Remaining", Play.Text("NotificationSecondLine"));
 		Assert.Equal(1, Play.Count("[sound] Lap_Complete"));
 		Assert.False(Play.Printed("[speech] Final Lap"));
 
 		Play.Checkpoints("Player", 0, 3);
-		Assert.Equal("Lap 3", Text("LapCount"));
+		Assert.Equal("Lap 3", Play.Text("LapCount"));
 		Assert.True(Play.Printed("[speech] Final Lap"));
 	}
 
@@ -86,9 +84,9 @@ public class RaceTests
 		}
 		Assert.Equal(RaceStates.PlayerComplete, Object.FindObjectOfType<RaceManager>().GetRaceState());
 		Assert.True(Play.Printed("[sound] Race_Complete"));
-		Assert.Equal("2nd", Text("ResultPlacement"));
-		Assert.Equal("0", Text("ResultMessagesSent"));
-		Assert.Equal("00:02:", Text("ResultFastestLap").Substring(0, 6));
+		Assert.Equal("2nd", Play.Text("ResultPlacement"));
+		Assert.Equal("0", Play.Text("ResultMessagesSent"));
+		Assert.Equal("00:02:", Play.Text("ResultFastestLap").Substring(0, 6));
 		Assert.True(Play.Get<Canvas>("ScreenResults").enabled);
 		Assert.False(Play.Get<Canvas>("ScreenIdle").enabled);
 
@@ -105,7 +103,7 @@ public class RaceTests
 		for (int i = 0; i < 12; i++) Play.Lines("trigger AICar1 Checkpoint_0" + i % 4);
 		Play.Lines("wait 0.5");
 		for (int lap = 0; lap < 3; lap++) Play.Checkpoints("Player", 0, 3);
-		Assert.Equal("2nd", Text("ResultPlacement"));
+		Assert.Equal("2nd", Play.Text("ResultPlacement"));
 	}
 
 	[Fact]
@@ -131,18 +129,18 @@ public class RaceTests
 	public void PlacementRanksLapThenCheckpointThenDistance()
 	{
 		Play.Race(1);
-		Assert.Equal("1st", Text("Placement"));
+		Assert.Equal("1st", Play.Text("Placement"));
 
 		Play.Checkpoints("AICar1", 0, 1);
 		Play.Checkpoints("AICar2", 0, 0);
-		Assert.Equal("3rd", Text("Placement"));
+		Assert.Equal("3rd", Play.Text("Placement"));
 		Assert.Equal(30f, Play.Get<CarController>("AICar1").MaxSpeed);
 		Assert.Equal(65f, Play.Get<CarController>("AICar2").MaxSpeed);
 
 		Play.Checkpoints("Player", 0, 0);
 		GameObject.Find("Player").transform.position = new Vector3(90, 0, 100);
 		Play.Lines("wait 0.1");
-		Assert.Equal("2nd", Text("Placement"));
+		Assert.Equal("2nd", Play.Text("Placement"));
 	}
 
 	[Fact]

@@ -47,7 +47,7 @@ public class TutorialTests
 
 		UntilSaid(TimedPrompt);
 		Play.Lines("wait 1.05");
-		Assert.Equal("10", Play.Get<UnityEngine.UI.Text>("TimerLabel").text);
+		Assert.Equal("10", Play.Text("TimerLabel"));
 		Play.TypeReply();
 		Play.Lines("press Action1");
 		UntilSaid("[speech] Acccelerate or brake using the left and right bumper buttons.");
@@ -97,6 +97,6 @@ public class TutorialTests
 		Play.Lines("wait 4.1");
 		Assert.Equal(PhoneState.Texting, Play.Get<Phone>("Phone").GetPhoneState());
 		Assert.Equal(3, Play.Count("[sound] Message_Receive"));
-		Assert.Equal("10", Play.Get<UnityEngine.UI.Text>("TimerLabel").text);
+		Assert.Equal("10", Play.Text("TimerLabel"));
 	}
 }
